@@ -37,6 +37,8 @@ public class game : MonoBehaviour
     public virtual void Awake ()
     {
         carScript = GameObject.FindGameObjectWithTag("car").GetComponent<Car>();
+        trailerObject = GameObject.FindGameObjectWithTag("trailer");
+        isTrailer = trailerObject;
     }
 
     public virtual void Start ()
