@@ -102,8 +102,6 @@ public static class Program
             Send("FixedUpdate");
             Send("Update");
             GUI.drawn.Clear();
-            GUI.skin = null;
-            GUI.matrix = new Matrix4x4();
             Send("OnGUI");
             fingers.RemoveAll(t => t.phase == TouchPhase.Ended);
             for (int f = 0; f < fingers.Count; f++)
@@ -146,15 +144,12 @@ public static class Program
     public static void Click(string button)
     {
         game gameScript = GameObject.Find("Game").GetComponent<game>();
-        GameObject menu = button == "restart" ? gameScript.nguiMenuCrashed : gameScript.nguiMenuNextLevel;
-        if (button != "restart" && button != "next")
-            Console.WriteLine("no button " + button + ": restart or next");
-        else if (!menu.activeSelf)
-            Console.WriteLine(menu.name + " is not shown");
-        else if (button == "restart")
+        if (button == "restart" && gameScript.nguiMenuCrashed.activeSelf)
             gameScript.RestartLevel();
-        else
+        else if (button == "next" && gameScript.nguiMenuNextLevel.activeSelf)
             gameScript.LoadNewLevel();
+        else
+            Console.WriteLine("no " + button + " button is shown");
         LoadAskedLevel();
     }
 

@@ -223,11 +223,6 @@ namespace UnityEngine
             Vector3 d = point - center;
             return Math.Abs(d.x) <= size.x / 2 && Math.Abs(d.y) <= size.y / 2 && Math.Abs(d.z) <= size.z / 2;
         }
-
-        public override string ToString()
-        {
-            return "centre " + center + ", size " + size;
-        }
     }
 
     public static class Mathf
