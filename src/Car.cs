@@ -48,15 +48,15 @@ public class Car : MonoBehaviour
     }
 
     /// <summary>
-    /// Speed is sampled only while the brake pad is released, so holding brake freezes carSpeed at
-    /// its last value.
+    /// Speed is sampled while the brake pad is released, and under brake until the truck reads as
+    /// stopped; then carSpeed stays at zero, so the truck reverses while brake is held.
     /// </summary>
     public virtual void FixedUpdate ()
     {
         bool c = true;
         // CAR SPEED
 
-        if(joyBrake.tapCount == 0)
+        if(joyBrake.tapCount == 0 || carSpeed != 0)
         carSpeed = (int)(this.GetComponent<Rigidbody>().velocity.magnitude * 5);
 
         //BRAKE
@@ -77,7 +77,7 @@ public class Car : MonoBehaviour
                 frontLeft.motorTorque = 0;
                 frontRight.motorTorque = 0;
             }
-            else //backing
+            else if (!clear) //backing
             {
                 backRight.brakeTorque = 0; 
                 backLeft.brakeTorque = 0;

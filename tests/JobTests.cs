@@ -75,12 +75,10 @@ public class JobTests
         Assert.All(Wheels(), w => Assert.Equal(0, w.motorTorque));
         body.velocity = new Vector3(0, 0, 0);
         Program.Frames(2);
-        Assert.Equal(15, Car.carSpeed);
-        Program.Lift(1);
-        Program.Frames(2);
-        Press("brake");
-        Program.Frames(2);
         Assert.All(Wheels(), w => Assert.Equal(0, w.brakeTorque));
+        Assert.All(Wheels(), w => Assert.Equal(-5000 * 0.02f, w.motorTorque));
+        body.velocity = new Vector3(0, 0, -3);
+        Program.Frames(2);
         Assert.All(Wheels(), w => Assert.Equal(-5000 * 0.02f, w.motorTorque));
     }
 
@@ -91,7 +89,7 @@ public class JobTests
         Program.Run("move Truck 0 0 30");
         Program.Frames(3);
         Assert.True(Car.clear);
-        Assert.All(Wheels(), w => Assert.Equal(-5000 * 0.02f, w.motorTorque));
+        Assert.All(Wheels(), w => Assert.Equal(0, w.motorTorque));
         GameObject.Find("Truck").GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 3);
         Program.Frames(1);
         Assert.All(Wheels(), w => Assert.Equal(300, w.brakeTorque));
