@@ -53,7 +53,6 @@ public class Car : MonoBehaviour
     /// </summary>
     public virtual void FixedUpdate ()
     {
-        bool c = true;
         // CAR SPEED
 
         if(joyBrake.tapCount == 0 || carSpeed != 0)
@@ -61,7 +60,7 @@ public class Car : MonoBehaviour
 
         //BRAKE
 
-        if (joyBrake.tapCount > 0 || clear == c)
+        if (joyBrake.tapCount > 0 || clear)
         {
             // Because carSpeed is an int, this means carSpeed is not zero; the brake holds until
             // the truck reads as stopped.
@@ -85,10 +84,10 @@ public class Car : MonoBehaviour
                 frontLeft.brakeTorque = 0;
                 // Torque is scaled by the frame step, so maxTorque must be set far larger than the
                 // wanted per-wheel torque.
-                backRight.motorTorque = (maxTorque * -1) * Time.deltaTime; 
-                backLeft.motorTorque = (maxTorque * -1) *  Time.deltaTime;
-                frontRight.motorTorque = (maxTorque * -1) * Time.deltaTime;
-                frontLeft.motorTorque = (maxTorque * -1) * Time.deltaTime;
+                backRight.motorTorque = -maxTorque * Time.deltaTime; 
+                backLeft.motorTorque = -maxTorque * Time.deltaTime;
+                frontRight.motorTorque = -maxTorque * Time.deltaTime;
+                frontLeft.motorTorque = -maxTorque * Time.deltaTime;
 
 
 
@@ -111,10 +110,10 @@ public class Car : MonoBehaviour
             // torque was cleared above.
             if (joyGas.tapCount > 0 && !crashed && !lostObj && !outOfTime && !clear)
             {
-                backRight.motorTorque = (maxTorque * 1) * Time.deltaTime; 
-                backLeft.motorTorque = (maxTorque * 1) *  Time.deltaTime;
-                frontRight.motorTorque = (maxTorque * 1) * Time.deltaTime;
-                frontLeft.motorTorque = (maxTorque * 1) * Time.deltaTime;
+                backRight.motorTorque = maxTorque * Time.deltaTime; 
+                backLeft.motorTorque = maxTorque * Time.deltaTime;
+                frontRight.motorTorque = maxTorque * Time.deltaTime;
+                frontLeft.motorTorque = maxTorque * Time.deltaTime;
             }
             else
             {
@@ -139,8 +138,7 @@ public class Car : MonoBehaviour
             {
                 GameObject guide = GameObject.FindGameObjectWithTag("guide");
                 GameObject hook = GameObject.FindGameObjectWithTag("hook");
-                float dist = 0;
-                dist = Vector3.Distance(guide.transform.position, hook.transform.position);
+                float dist = Vector3.Distance(guide.transform.position, hook.transform.position);
                 // Both hitch points must be within 0.3 units, otherwise the press is used up
                 // without effect.
                 if (dist < 0.3f)
@@ -161,10 +159,7 @@ public class Car : MonoBehaviour
 
     public virtual void OnCollisionEnter (Collision col)
     {
-        string tag = null;
-        tag = col.gameObject.tag;
-        // Concat turns a null tag into an empty string, which falls to default.
-        switch (String.Concat(tag))
+        switch (col.gameObject.tag)
         {
         case "cone":
         case "baricade":

@@ -15,10 +15,9 @@ public class Cargo : MonoBehaviour
 
     public virtual void OnCollisionEnter (Collision col)
     {
-        string tag = col.gameObject.tag;
         // Any contact other than the trailer bed or another crate, such as the ground, counts as
         // cargo lost.
-        switch (String.Concat(tag))
+        switch (col.gameObject.tag)
         {
             case "trailer":
                 break;

@@ -13,9 +13,7 @@ public class Trailer : MonoBehaviour
 
     public virtual void OnCollisionEnter (Collision col)
     {
-        string tag = null;
-        tag = col.gameObject.tag;
-        switch (String.Concat(tag))
+        switch (col.gameObject.tag)
         {
         case "cone":
         case "baricade":

@@ -43,7 +43,7 @@ public class game : MonoBehaviour
 
     public virtual void Start ()
     {
-        adLoader = (GoogleMobileAdsDemoScript)GameObject.Find("ADLoader").GetComponent(typeof(GoogleMobileAdsDemoScript));
+        adLoader = GameObject.Find("ADLoader").GetComponent<GoogleMobileAdsDemoScript>();
     }
 
     /// <summary>
@@ -51,7 +51,6 @@ public class game : MonoBehaviour
     /// </summary>
     public virtual void Update ()
     {
-        bool a = true;
         // For 125.7 seconds left, min is 2 and sec is 5, shown as 02:05.
         min = (int)(timeLeft / 60);
         sec = (int)(timeLeft % 60);
@@ -59,7 +58,7 @@ public class game : MonoBehaviour
         if(runTimer)
         {
             if (timeLeft > 0)
-                timeLeft -= 1 * Time.deltaTime;
+                timeLeft -= Time.deltaTime;
             else
             {
                 timeLeft = 0;
@@ -72,7 +71,7 @@ public class game : MonoBehaviour
         if(setTimer)
         {
             if (timer < timerDelay)
-                timer += 1 * Time.deltaTime;
+                timer += Time.deltaTime;
             else
             {
                 timer = 0;
@@ -100,7 +99,7 @@ public class game : MonoBehaviour
         {
             // The active-menu check keeps a win from firing again each frame; NextLevel opens the
             // menu at once, without the delay.
-            if(carParked == a && trailerParked == a && !nguiMenuNextLevel.gameObject.activeSelf)
+            if(carParked && trailerParked && !nguiMenuNextLevel.gameObject.activeSelf)
             {
                 NextLevel();
                 ShowNextLevelMenu();
@@ -108,7 +107,7 @@ public class game : MonoBehaviour
             }
         }else
         {
-            if(carParked == a && !nguiMenuNextLevel.gameObject.activeSelf)
+            if(carParked && !nguiMenuNextLevel.gameObject.activeSelf)
             {
                     NextLevel();
                     ShowNextLevelMenu();
@@ -199,14 +198,11 @@ public class game : MonoBehaviour
     /// </summary>
     public virtual void LoadNewLevel()
     {
-        int num = 0;
-        int num2 = 0;
-        num = Application.levelCount;
-        num2 = Application.loadedLevel;
-        num -= 1;
+        int lastLevel = Application.levelCount - 1;
+        int currentLevel = Application.loadedLevel;
         
-        if (num2 < num)
-            Application.LoadLevel(num2 + 1);
+        if (currentLevel < lastLevel)
+            Application.LoadLevel(currentLevel + 1);
         else
             Application.LoadLevel(0);
         HideBanner();
@@ -268,16 +264,16 @@ public class game : MonoBehaviour
     /// </summary>
     public virtual string FormatTime()
     {
-        string str = null;
+        string str;
         if (min < 10)
-            str = Convert.ToString("0" + min.ToString() + ":");
+            str = "0" + min.ToString() + ":";
         else
-            str = Convert.ToString(min.ToString() + ":");
+            str = min.ToString() + ":";
 
         if (sec < 10)
-            str = Convert.ToString(str + "0" + sec.ToString());
+            str = str + "0" + sec.ToString();
         else
-            str = Convert.ToString(str + sec.ToString());
+            str = str + sec.ToString();
 
         return str;
     }
