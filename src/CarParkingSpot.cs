@@ -19,15 +19,13 @@ public class CarParkingSpot : MonoBehaviour
     public virtual void Update ()
     {
         int sensors = 0;
-        Bounds b = new Bounds();
-        float velocity = 0f;
 
-        GameObject trailer = GameObject.FindGameObjectWithTag("car");
-        if(trailer)
+        GameObject car = GameObject.FindGameObjectWithTag("car");
+        if(car)
         {
-            b = gameObject.GetComponent<Collider>().bounds;
-            GameObject[] dummy = GameObject.FindGameObjectsWithTag("carsensor");
-            foreach(GameObject gm in dummy)
+            Bounds b = gameObject.GetComponent<Collider>().bounds;
+            GameObject[] carSensors = GameObject.FindGameObjectsWithTag("carsensor");
+            foreach(GameObject gm in carSensors)
             {
             if(b.Contains(gm.transform.position))
                 sensors++;
@@ -38,7 +36,7 @@ public class CarParkingSpot : MonoBehaviour
             if(sensors >= 4)
             {
                 // Converts m/s to km/h, so under 0.5 km/h counts as stopped, about 0.14 m/s.
-                velocity = trailer.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
+                float velocity = car.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
                 if(velocity < 0.5f)
                 {
                     gameScript.carParked = true;

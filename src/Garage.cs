@@ -24,14 +24,12 @@ public class Garage : MonoBehaviour
         if(parkCar)
         {
         int sensors = 0;
-        Bounds b = new Bounds();
-        float velocity = 0f;
 
         GameObject car = GameObject.FindGameObjectWithTag("car");
         if(car){
-            b = gameObject.GetComponent<Collider>().bounds;
-            GameObject[] dummy = GameObject.FindGameObjectsWithTag("carsensor");
-            foreach(GameObject gm in dummy)
+            Bounds b = gameObject.GetComponent<Collider>().bounds;
+            GameObject[] carSensors = GameObject.FindGameObjectsWithTag("carsensor");
+            foreach(GameObject gm in carSensors)
             {
             if(b.Contains(gm.transform.position))
                 sensors++;
@@ -40,7 +38,7 @@ public class Garage : MonoBehaviour
             // Four truck sensors must be inside, so the whole footprint is in the zone.
             if(sensors >= 4)
             {
-                velocity = car.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
+                float velocity = car.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
                 if(velocity < 0.5f)
                 {
                     gameScript.carParked = true;
@@ -65,14 +63,12 @@ public class Garage : MonoBehaviour
         {
 
         int sensors = 0;
-        Bounds b = new Bounds();
-        float velocity = 0f;
 
         GameObject trailer = GameObject.FindGameObjectWithTag("trailer");
         if(trailer){
-            b = gameObject.GetComponent<Collider>().bounds;
-            GameObject[] dummy = GameObject.FindGameObjectsWithTag("sensor");
-            foreach(GameObject gm in dummy)
+            Bounds b = gameObject.GetComponent<Collider>().bounds;
+            GameObject[] trailerSensors = GameObject.FindGameObjectsWithTag("sensor");
+            foreach(GameObject gm in trailerSensors)
             {
             if(b.Contains(gm.transform.position))
                 sensors++;
@@ -83,7 +79,7 @@ public class Garage : MonoBehaviour
             if(sensors >= 5)
             {
                 // 3.6 converts m/s to km/h; the 0.5 km/h limit is about 0.14 m/s.
-                velocity = trailer.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
+                float velocity = trailer.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
                 if(velocity < 0.5f)
                 {
                     gameScript.trailerParked = true;

@@ -18,15 +18,13 @@ public class parkingspot : MonoBehaviour
     public virtual void Update ()
     {
         int sensors = 0;
-        Bounds b = new Bounds();
-        float velocity = 0f;
 
         GameObject trailer = GameObject.FindGameObjectWithTag("trailer");
         if(trailer)
         {
-            b = gameObject.GetComponent<Collider>().bounds;
-            GameObject[] dummy = GameObject.FindGameObjectsWithTag("sensor");
-            foreach(GameObject gm in dummy)
+            Bounds b = gameObject.GetComponent<Collider>().bounds;
+            GameObject[] trailerSensors = GameObject.FindGameObjectsWithTag("sensor");
+            foreach(GameObject gm in trailerSensors)
             {
             if(b.Contains(gm.transform.position))
                 sensors++;
@@ -36,7 +34,7 @@ public class parkingspot : MonoBehaviour
             if(sensors >= 5)
             {
                 // 3.6 turns m/s into km/h; under 0.5 km/h counts as stopped.
-                velocity = trailer.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
+                float velocity = trailer.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; //km/hr
                 if(velocity < 0.5f)
                 {
                     gameScript.trailerParked = true;
