@@ -65,16 +65,12 @@ public class Direksiyon : MonoBehaviour
             Vector2 touch = default(Vector2);
             // If the tracked finger is gone, touch stays at zero, which sits far from the centre
             // and can make the wheel jump.
-            Touch[] Touch = Input.touches;
-            int TouchIndex = 0;
-            int TouchLength = Touch.Length;
-            for(; TouchIndex < TouchLength; TouchIndex++ )
+            foreach(Touch finger in Input.touches)
             {
-                Touch dummy = Touch[TouchIndex];
-                if(dummy.fingerId == parmakId)
+                if(finger.fingerId == parmakId)
                 {
-                    touch = dummy.position;
-                    if(dummy.phase == TouchPhase.Ended || dummy.phase == TouchPhase.Canceled)
+                    touch = finger.position;
+                    if(finger.phase == TouchPhase.Ended || finger.phase == TouchPhase.Canceled)
                     {
                         direksiyonTutuluyor = false;
                     }
@@ -85,35 +81,31 @@ public class Direksiyon : MonoBehaviour
             float a = Vector2.Angle(Vector2.up, touch - direksiyonMerkez);
             // Touches within 20 px of the centre are ignored, because the angle there swings
             // wildly.
-            if(!(Vector2.Distance(touch, direksiyonMerkez) <= 20))
+            if(Vector2.Distance(touch, direksiyonMerkez) > 20)
             {
-                if(!(touch.x <= direksiyonMerkez.x))
+                if(touch.x > direksiyonMerkez.x)
                 direksiyonEgim += a - direksiyonEskiEgim;
                 else
                 direksiyonEgim -= a - direksiyonEskiEgim;
             }
-            if(!(direksiyonEgim <= maksimumDonusAcisi))
+            if(direksiyonEgim > maksimumDonusAcisi)
             direksiyonEgim = maksimumDonusAcisi;
-            else if(!(direksiyonEgim >= -maksimumDonusAcisi))
+            else if(direksiyonEgim < -maksimumDonusAcisi)
             direksiyonEgim = -maksimumDonusAcisi;
             direksiyonEskiEgim = a;
         }
         else
         {
-            Touch[] Touch = Input.touches;
-            int TouchIndex = 0;
-            int TouchLength = Touch.Length;
-            for(; TouchIndex < TouchLength; TouchIndex++ )
+            foreach(Touch finger in Input.touches)
             {
-                Touch dummy = Touch[TouchIndex];
-                if(dummy.phase == TouchPhase.Began)
+                if(finger.phase == TouchPhase.Began)
                 {
                     // Touch y is flipped into GUI space to test against the wheel rect.
-                    if(direksiyonKonum.Contains(new Vector2(dummy.position.x, Screen.height - dummy.position.y)))
+                    if(direksiyonKonum.Contains(new Vector2(finger.position.x, Screen.height - finger.position.y)))
                     {
                     direksiyonTutuluyor = true;
-                    direksiyonEskiEgim = Vector2.Angle(Vector2.up, dummy.position - direksiyonMerkez);
-                    parmakId = dummy.fingerId;
+                    direksiyonEskiEgim = Vector2.Angle(Vector2.up, finger.position - direksiyonMerkez);
+                    parmakId = finger.fingerId;
                     }
                 }
             }
@@ -122,9 +114,9 @@ public class Direksiyon : MonoBehaviour
                 // The spring-back is e.g. 200 deg/s; a step larger than what is left snaps to 0 so
                 // it does not overshoot.
                 float a = direksiyonDuzelmeHizi * Time.deltaTime;
-                if(!(Mathf.Abs(a) <= Mathf.Abs(direksiyonEgim)))
+                if(Mathf.Abs(a) > Mathf.Abs(direksiyonEgim))
                 direksiyonEgim = 0;
-                else if(!(direksiyonEgim <= 0))
+                else if(direksiyonEgim > 0)
                 direksiyonEgim -= a;
                 else
                 direksiyonEgim += a;
